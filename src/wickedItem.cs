@@ -39,6 +39,19 @@ namespace WickedRingRevived
         }
 
         /// <summary>
+        /// Tokens and the pickup model are copied from the cut item once the content packs are
+        /// assigned. The tier goes through deprecatedTier because the tier catalog is not loaded yet.
+        /// </summary>
+        private ItemDef BuildItemDefinition()
+        {
+            ItemDef itemDef = ScriptableObject.CreateInstance<ItemDef>();
+            itemDef.name = "WickedRingRevived";
+            itemDef.deprecatedTier = ItemTier.Tier2;
+            itemDef.pickupIconSprite = ItemIcon;
+            return itemDef;
+        }
+
+        /// <summary>
         /// Keys are body model names. Each rule parents the item model to a named child transform,
         /// with position, angles and scale in that transform's local space. Bodies that are not
         /// listed show no model.
