@@ -52,7 +52,7 @@ public static class Host
     /// </summary>
     public static WickedRingRevived.WickedRingRevived Start(bool lookingGlass)
     {
-        var metadata = typeof(WickedRingRevived.WickedRingRevived).GetCustomAttributes(typeof(BepInEx.BepInPlugin), false).Cast<BepInEx.BepInPlugin>().Single();
+        var metadata = (BepInEx.BepInPlugin)Attribute.GetCustomAttribute(typeof(WickedRingRevived.WickedRingRevived), typeof(BepInEx.BepInPlugin));
         BepInEx.Bootstrap.Chainloader.PluginInfos[metadata.GUID] = new BepInEx.PluginInfo();
         if (lookingGlass)
             BepInEx.Bootstrap.Chainloader.PluginInfos["droppod.lookingglass"] = new BepInEx.PluginInfo();
