@@ -51,7 +51,7 @@ internal static class LookingGlassCompat
             ItemDef itemDef = wickedItem.Definition;
 
             // Abort if there's a problem
-            if (!itemDef || (int)itemDef.itemIndex == -1) { return; }
+            if (!itemDef || itemDef.itemIndex == ItemIndex.None) { return; }
 
             // The three lists run in parallel: entry i of descriptions, valueTypes and
             // measurementUnits describes value i from calculateValuesFlat, so entries must be
