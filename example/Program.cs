@@ -55,7 +55,7 @@ public static class Host
         var metadata = (BepInEx.BepInPlugin)Attribute.GetCustomAttribute(typeof(WickedRingRevived.WickedRingRevived), typeof(BepInEx.BepInPlugin));
         BepInEx.Bootstrap.Chainloader.PluginInfos[metadata.GUID] = new BepInEx.PluginInfo();
         if (lookingGlass)
-            BepInEx.Bootstrap.Chainloader.PluginInfos["droppod.lookingglass"] = new BepInEx.PluginInfo();
+            BepInEx.Bootstrap.Chainloader.PluginInfos[LookingGlassCompat.GUID] = new BepInEx.PluginInfo();
         var plugin = new WickedRingRevived.WickedRingRevived();
         plugin.Awake();
         RoR2.ContentManagement.ContentManager.LoadContent();
